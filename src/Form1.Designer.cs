@@ -46,7 +46,7 @@ namespace MineVik
             // 
             DownloadButton.BackColor = System.Drawing.Color.Black;
             DownloadButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            DownloadButton.ForeColor = System.Drawing.Color.FromArgb(0, 233, 165, 68);
+            DownloadButton.ForeColor = System.Drawing.Color.FromArgb(255, 233, 165, 68);
             DownloadButton.Location = new System.Drawing.Point(293, 12);
             DownloadButton.Name = "DownloadButton";
             DownloadButton.Size = new System.Drawing.Size(94, 23);
@@ -59,7 +59,7 @@ namespace MineVik
             // 
             ExitButton.BackColor = System.Drawing.Color.Black;
             ExitButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            ExitButton.ForeColor = System.Drawing.Color.FromArgb(0, 233, 165, 68);
+            ExitButton.ForeColor = System.Drawing.Color.FromArgb(255, 233, 165, 68);
             ExitButton.Location = new System.Drawing.Point(393, 12);
             ExitButton.Name = "ExitButton";
             ExitButton.Size = new System.Drawing.Size(94, 23);
@@ -71,7 +71,7 @@ namespace MineVik
             // StatusLabel1
             // 
             StatusLabel1.BackColor = System.Drawing.Color.Black;
-            StatusLabel1.ForeColor = System.Drawing.Color.FromArgb(0, 233, 165, 68);
+            StatusLabel1.ForeColor = System.Drawing.Color.FromArgb(255, 233, 165, 68);
             StatusLabel1.Location = new System.Drawing.Point(12, 132);
             StatusLabel1.Name = "StatusLabel1";
             StatusLabel1.Size = new System.Drawing.Size(475, 23);
@@ -82,7 +82,7 @@ namespace MineVik
             // StatusLabel3
             // 
             StatusLabel3.BackColor = System.Drawing.Color.Black;
-            StatusLabel3.ForeColor = System.Drawing.Color.FromArgb(0, 233, 165, 68);
+            StatusLabel3.ForeColor = System.Drawing.Color.FromArgb(255, 233, 165, 68);
             StatusLabel3.Location = new System.Drawing.Point(250, 107);
             StatusLabel3.Name = "StatusLabel3";
             StatusLabel3.Size = new System.Drawing.Size(237, 23);
@@ -93,7 +93,7 @@ namespace MineVik
             // StatusLabel2
             // 
             StatusLabel2.BackColor = System.Drawing.Color.Black;
-            StatusLabel2.ForeColor = System.Drawing.Color.FromArgb(0, 233, 165, 68);
+            StatusLabel2.ForeColor = System.Drawing.Color.FromArgb(255, 233, 165, 68);
             StatusLabel2.Location = new System.Drawing.Point(12, 107);
             StatusLabel2.Name = "StatusLabel2";
             StatusLabel2.Size = new System.Drawing.Size(237, 23);
@@ -103,7 +103,7 @@ namespace MineVik
             // 
             // label1
             // 
-            label1.ForeColor = System.Drawing.Color.FromArgb(0, 233, 165, 68);
+            label1.ForeColor = System.Drawing.Color.FromArgb(255, 233, 165, 68);
             label1.Location = new System.Drawing.Point(9, 5);
             label1.Name = "label1";
             label1.Size = new System.Drawing.Size(225, 20);
@@ -114,7 +114,7 @@ namespace MineVik
             // 
             // label2
             // 
-            label2.ForeColor = System.Drawing.Color.FromArgb(0, 233, 165, 68);
+            label2.ForeColor = System.Drawing.Color.FromArgb(255, 233, 165, 68);
             label2.Location = new System.Drawing.Point(9, 22);
             label2.Name = "label2";
             label2.Size = new System.Drawing.Size(225, 20);
@@ -125,7 +125,7 @@ namespace MineVik
             // 
             // label3
             // 
-            label3.ForeColor = System.Drawing.Color.FromArgb(0, 233, 165, 68);
+            label3.ForeColor = System.Drawing.Color.FromArgb(255, 233, 165, 68);
             label3.Location = new System.Drawing.Point(9, 39);
             label3.Name = "label3";
             label3.Size = new System.Drawing.Size(292, 20);
@@ -136,7 +136,7 @@ namespace MineVik
             // 
             // label4
             // 
-            label4.ForeColor = System.Drawing.Color.FromArgb(0, 233, 165, 68);
+            label4.ForeColor = System.Drawing.Color.FromArgb(255, 233, 165, 68);
             label4.Location = new System.Drawing.Point(9, 56);
             label4.Name = "label4";
             label4.Size = new System.Drawing.Size(292, 20);
@@ -164,7 +164,7 @@ namespace MineVik
             // 
             // label5
             // 
-            label5.ForeColor = System.Drawing.Color.FromArgb(0, 233, 165, 68);
+            label5.ForeColor = System.Drawing.Color.FromArgb(255, 233, 165, 68);
             label5.Location = new System.Drawing.Point(9, 73);
             label5.Name = "label5";
             label5.Size = new System.Drawing.Size(378, 20);
