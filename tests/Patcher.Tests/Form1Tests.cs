@@ -25,6 +25,17 @@ namespace Patcher.Tests
         }
 
         [Fact]
+        public void LeftMouseDownOnLabelStartsDrag()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+                onMouseDown.Invoke(Field<Label>(form, "label1"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+            }
+        }
+
+        [Fact]
         public void ExitClosesTheWindow()
         {
             var form = new Form1();
