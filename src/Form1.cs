@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Linq;
 using System.Windows.Forms;
 using System.IO;
@@ -59,7 +60,7 @@ namespace MineVik
             Directory.CreateDirectory(System.Windows.Forms.Application.StartupPath + @"\Update");
             patch.DownloadFileCompleted -= new AsyncCompletedEventHandler(patch_DownloadFileCompleted);
             patch.DownloadFileCompleted += new AsyncCompletedEventHandler(patch_DownloadFileCompleted);
-            patch.DownloadFileAsync(new Uri("https://www.contoso.example/clientupdates/fullclient/Files.txt"), System.Windows.Forms.Application.StartupPath + @"\Update\Files.txt");
+            patch.DownloadFileAsync(new Uri(ConfigurationManager.AppSettings["UpdateServer"] + "Files.txt"), System.Windows.Forms.Application.StartupPath + @"\Update\Files.txt");
         }
 
         private void patch_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
@@ -128,9 +129,9 @@ namespace MineVik
 
                         string hash = line.Substring(line.LastIndexOf(",") + 1);
 
-                        if (File.Exists(files))
+                        if (File.Exists(System.Windows.Forms.Application.StartupPath + @"\" + files))
                         {
-                            GetMD5(files);
+                            GetMD5(System.Windows.Forms.Application.StartupPath + @"\" + files);
 
                             if (gethash != hash)
                             {
@@ -141,7 +142,7 @@ namespace MineVik
                                 Directory.CreateDirectory(System.Windows.Forms.Application.StartupPath + @"\" + dir);
                                 Directory.CreateDirectory(System.Windows.Forms.Application.StartupPath + @"\Downloads\" + dir);
 
-                                string url = "https://www.contoso.example/clientupdates/fullclient/" + path + @"\" + zipfile;
+                                string url = ConfigurationManager.AppSettings["UpdateServer"] + path + @"\" + zipfile;
 
                                 _downloadUrls.Enqueue(url);
                                 _unzips.Enqueue(System.Windows.Forms.Application.StartupPath + @"\Downloads\" + path + @"\" + zipfile + "," + System.Windows.Forms.Application.StartupPath + @"\" + files);
@@ -149,7 +150,7 @@ namespace MineVik
                             }
                         }
 
-                        if (!File.Exists(files))
+                        if (!File.Exists(System.Windows.Forms.Application.StartupPath + @"\" + files))
                         {
 
                             string dir = files;
@@ -159,7 +160,7 @@ namespace MineVik
                             Directory.CreateDirectory(System.Windows.Forms.Application.StartupPath + @"\" + dir);
                             Directory.CreateDirectory(System.Windows.Forms.Application.StartupPath + @"\Downloads\" + dir);
 
-                            string url = "https://www.contoso.example/clientupdates/fullclient/" + path + @"\" + zipfile;
+                            string url = ConfigurationManager.AppSettings["UpdateServer"] + path + @"\" + zipfile;
 
                             _downloadUrls.Enqueue(url);
                             _unzips.Enqueue(System.Windows.Forms.Application.StartupPath + @"\Downloads\" + path + @"\" + zipfile + "," + System.Windows.Forms.Application.StartupPath + @"\" + files);
