@@ -13,8 +13,9 @@ for directory, _, names in os.walk(folder):
         source = os.path.join(directory, name)
         relative = os.path.relpath(source, folder)
         zipname = name + ".zip"
-        os.makedirs(os.path.join(root, os.path.dirname(relative)), exist_ok=True)
-        with zipfile.ZipFile(os.path.join(root, os.path.dirname(relative), zipname), "w", zipfile.ZIP_DEFLATED) as archive:
+        target = os.path.join(root, os.path.dirname(relative))
+        os.makedirs(target, exist_ok=True)
+        with zipfile.ZipFile(os.path.join(target, zipname), "w", zipfile.ZIP_DEFLATED) as archive:
             archive.write(source, name)
         with open(source, "rb") as f:
             md5 = hashlib.md5(f.read()).hexdigest()
