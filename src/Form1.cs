@@ -22,6 +22,7 @@ namespace MineVik
         MD5 Md5 = System.Security.Cryptography.MD5.Create();
         int TotalFiles = 0;
         bool ready = false;
+        string error;
         string path;
         string zipfile;
         string files;
@@ -54,6 +55,7 @@ namespace MineVik
         private void DownloadButton_Click(object sender, EventArgs e)
         {
             //Download Items
+            error = null;
             progressBarEx1.ShowText = true;
             progressBarEx1.Text = "Checking files...";
             DownloadButton.Enabled = false;
@@ -65,6 +67,12 @@ namespace MineVik
 
         private void patch_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                ShowError(e.Error.Message);
+                return;
+            }
+
             Thread checkversion = new Thread(CheckForClientUpdates);
             checkversion.IsBackground = true;
             checkversion.Start();
@@ -192,10 +200,25 @@ namespace MineVik
                 }
                 catch (Exception ex)
                 {
-
+                    _downloadUrls.Clear();
+                    _unzips.Clear();
+                    ShowError(ex.Message);
                 }
             }));
 
+        }
+
+        private void ShowError(string message)
+        {
+            this.BeginInvoke((MethodInvoker)(() =>
+            {
+                StatusLabel1.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+                StatusLabel1.Text = message;
+                StatusLabel2.Text = "";
+                StatusLabel3.Text = "";
+                progressBarEx1.Text = "";
+                DownloadButton.Enabled = true;
+            }));
         }
 
         private void DownloadFile()
@@ -231,7 +254,7 @@ namespace MineVik
             {
                 if (e.Error != null)
                 {
-
+                    error = e.Error.Message;
                 }
 
                 if (e.Cancelled)
@@ -244,7 +267,7 @@ namespace MineVik
                     if (ready)
                     {
                         StatusLabel1.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-                        StatusLabel1.Text = "Client Has Been Downloaded";
+                        StatusLabel1.Text = error ?? "Client Has Been Downloaded";
                         StatusLabel2.Text = "";
                         StatusLabel3.Text = "";
                         progressBarEx1.ShowPercentage = false;
@@ -320,7 +343,7 @@ namespace MineVik
                         ready = true;
 
                         StatusLabel1.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-                        StatusLabel1.Text = "Client Has Been Downloaded";
+                        StatusLabel1.Text = error ?? "Client Has Been Downloaded";
                         StatusLabel2.Text = "";
                         StatusLabel3.Text = "";
                         progressBarEx1.ShowPercentage = false;
@@ -332,7 +355,11 @@ namespace MineVik
                 }
                 catch (Exception ex)
                 {
-
+                    error = error ?? ex.Message;
+                    if (_unzips.Count==0)
+                    {
+                        ShowError(error);
+                    }
                 }
             }));
         }

@@ -17,10 +17,9 @@ namespace Patcher.Tests
             return (T)typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        static Process StartServer(string folder)
+        static Process StartServer(string arguments)
         {
-            string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "update_server.py");
-            var server = Process.Start(new ProcessStartInfo("python3", "\"" + script + "\" \"" + folder + "\" 8765") { UseShellExecute = false });
+            var server = Process.Start(new ProcessStartInfo("python3", arguments + " 8765") { UseShellExecute = false });
             for (int tries = 0; ; tries++)
             {
                 try
@@ -32,6 +31,16 @@ namespace Patcher.Tests
                 {
                     Thread.Sleep(100);
                 }
+            }
+        }
+
+        static void WaitUntil(Func<bool> done)
+        {
+            DateTime limit = DateTime.Now.AddSeconds(60);
+            while (!done() && DateTime.Now < limit)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
             }
         }
 
@@ -64,7 +73,7 @@ namespace Patcher.Tests
             var untouched = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             File.SetLastWriteTimeUtc(Path.Combine(client, "sub", "same.txt"), untouched);
 
-            Process server = StartServer(published);
+            Process server = StartServer("\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "update_server.py") + "\" \"" + published + "\"");
             try
             {
                 using (var form = new Form1())
@@ -75,13 +84,8 @@ namespace Patcher.Tests
                     SynchronizationContext.SetSynchronizationContext(null);
                     Field<Button>(form, "DownloadButton").PerformClick();
                     Label status = Field<Label>(form, "StatusLabel1");
-                    DateTime limit = DateTime.Now.AddSeconds(60);
                     //the status can read done before the last zip is unpacked and Downloads removed
-                    while ((status.Text != "Client Has Been Downloaded" || Directory.Exists(Path.Combine(startup, "Downloads"))) && DateTime.Now < limit)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(10);
-                    }
+                    WaitUntil(() => status.Text == "Client Has Been Downloaded" && !Directory.Exists(Path.Combine(startup, "Downloads")));
 
                     Assert.Equal("Client Has Been Downloaded", status.Text);
                 }
@@ -96,8 +100,51 @@ namespace Patcher.Tests
             finally
             {
                 server.Kill();
+                server.WaitForExit();
                 Directory.Delete(client, true);
                 Directory.Delete(published, true);
+            }
+        }
+
+        [Theory]
+        [InlineData("PatcherFailTest\\bad.txt,bad.txt.zip,0\r\nPatcherFailTest\\empty.txt,empty.txt.zip,0", null, "(404)")]
+        [InlineData("PatcherFailTest\\bad.txt,bad.txt.zip,0", "not a zip", "Central Directory")]
+        [InlineData("PatcherFailTest\\bad.txt", null, "Length")]
+        [InlineData(null, null, "ConnectFailure")]
+        public void DownloadShowsWhyItFailedAndCanBeClickedAgain(string manifest, string zip, string reason)
+        {
+            string published = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(published, "PatcherFailTest"));
+            if (manifest != null)
+                File.WriteAllText(Path.Combine(published, "Files.txt"), manifest + "\r\n");
+            //an empty zip archive: its end record alone
+            File.WriteAllText(Path.Combine(published, "PatcherFailTest", "empty.txt.zip"), "PK\u0005\u0006" + new string('\0', 18));
+            if (zip != null)
+                File.WriteAllText(Path.Combine(published, "PatcherFailTest", "bad.txt.zip"), zip);
+            Process server = manifest == null ? null : StartServer("-m http.server --bind 127.0.0.1 -d \"" + published + "\"");
+            try
+            {
+                using (var form = new Form1())
+                {
+                    form.Show();
+                    SynchronizationContext.SetSynchronizationContext(null);
+                    Button download = Field<Button>(form, "DownloadButton");
+                    download.PerformClick();
+                    Label status = Field<Label>(form, "StatusLabel1");
+                    WaitUntil(() => download.Enabled && status.Text.Contains(reason));
+
+                    Assert.Contains(reason, status.Text);
+                    Assert.True(download.Enabled);
+                }
+            }
+            finally
+            {
+                server?.Kill();
+                server?.WaitForExit();
+                Directory.Delete(published, true);
+                foreach (string folder in new[] { "PatcherFailTest", "Update", "Downloads" })
+                    if (Directory.Exists(Path.Combine(Application.StartupPath, folder)))
+                        Directory.Delete(Path.Combine(Application.StartupPath, folder), true);
             }
         }
 
