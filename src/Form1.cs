@@ -101,8 +101,7 @@ namespace MineVik
         {
             using (FileStream fs = File.OpenRead(file))
             {
-                MD5 md5 = MD5.Create();
-                hash2 = md5.ComputeHash(fs);
+                hash2 = Md5.ComputeHash(fs);
                 gethash = "";
                 foreach (var b in hash2) gethash += b.ToString("x2");
                 return gethash;
@@ -238,6 +237,7 @@ namespace MineVik
 
                         FileName = addr.Substring(addr.LastIndexOf("/") + 1, (addr.Length) - (addr.LastIndexOf("/") + 1));
                         ready = false;
+                        sw.Restart();
                         client.DownloadFileAsync(new Uri(addr), System.Windows.Forms.Application.StartupPath + @"//Downloads//" + FileName, FileName);
                     }
                 }
@@ -250,6 +250,7 @@ namespace MineVik
 
         private void client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            ((WebClient)sender).Dispose();
             this.BeginInvoke((MethodInvoker)(() =>
             {
                 if (e.Error != null)
