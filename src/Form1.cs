@@ -255,7 +255,7 @@ namespace MineVik
             {
                 if (e.Error != null)
                 {
-                    error = e.Error.Message;
+                    error = error ?? e.Error.Message;
                 }
 
                 if (e.Cancelled)
