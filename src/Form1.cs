@@ -321,7 +321,7 @@ namespace MineVik
                     if (_unzips.Any())
                     {
                         string getfiles = _unzips.Dequeue();
-                        string llnamefilename = getfiles.Substring(getfiles.LastIndexOf(",") + 1);
+                        string localfile = getfiles.Substring(getfiles.LastIndexOf(",") + 1);
                         string fname = getfiles.Substring(0, getfiles.LastIndexOf(","));
 
                         using (ZipArchive archive = ZipFile.OpenRead(fname))
@@ -329,8 +329,8 @@ namespace MineVik
                             foreach (ZipArchiveEntry entry in archive.Entries)
                             {
                                 ready = false;
-                                File.Delete(llnamefilename);
-                                entry.ExtractToFile(Path.Combine(llnamefilename));
+                                File.Delete(localfile);
+                                entry.ExtractToFile(localfile);
                             }
                         }
                     }
