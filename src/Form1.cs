@@ -120,8 +120,6 @@ namespace MineVik
 
                         files = line.Substring(0, comma);
 
-                        var partslength = files.Length;
-
                         if (line.Contains("\\"))
                         {
                             path = line.Substring(0, line.LastIndexOf(@"\"));
@@ -132,7 +130,7 @@ namespace MineVik
                         }
 
                         zipfile = line.Substring(0, line.LastIndexOf(","));
-                        zipfile = zipfile.Substring(partslength + 1);
+                        zipfile = zipfile.Substring(files.Length + 1);
 
                         string hash = line.Substring(line.LastIndexOf(",") + 1);
 
