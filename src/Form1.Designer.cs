@@ -1,6 +1,6 @@
 namespace MineVik
 {
-    partial class Form1 : global::System.Windows.Forms.Form
+    partial class Form1
     {
         /// <summary>
         /// Required designer variable.
